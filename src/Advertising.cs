@@ -9,6 +9,8 @@ using System.Collections.Generic;
 
 using System.IO;
 
+public delegate void OnCallbackSuccess(bool _success);
+
 public class Advertising : MonoBehaviour {
 	Dictionary<string,string> m_config;
 	Dictionary<string,string> m_defaultConfig;

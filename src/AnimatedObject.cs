@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void OnAnimationCallback(string _animation);
+
 public class AnimatedObject : MonoBehaviour {
 	public OnAnimationCallback onAnimationCallback;
 
