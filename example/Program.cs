@@ -65,14 +65,15 @@ public static class Program {
 		File.Delete(Path.Combine(Application.persistentDataPath, "config.yaml"));
 		Advertising ads = Advertising.Instance;
 		string promo = ads.GetCrossPromoValue("image-promo");
+		int adLevel = ads.GetCrossPromoAdLevel();
 		Debug.Log("Advertising: url-start " + ads.GetCrossPromoURL("url-start") + ", default " + ads.GetCrossPromoDefaultURL("url-start"));
-		Debug.Log("Advertising: image-promo " + promo + " at " + ads.GetCrossPromoImageURL(promo) + ", ad level " + ads.GetCrossPromoAdLevel());
+		Debug.Log("Advertising: image-promo " + promo + " at " + ads.GetCrossPromoImageURL(promo) + ", ad level " + adLevel);
 		Debug.Log("Advertising: image-frontscreen default " + ads.GetCrossPromoDefaultValue("image-frontscreen") + ", sprite " + ads.GetCrossPromoDefaultImage("image-frontscreen").name);
 		Transform screen = new GameObject("screen").transform;
-		ads.ShowAd(ads.GetCrossPromoAdLevel(), screen, Report("ShowAd at the ad level"));
+		ads.ShowAd(adLevel, screen, Report("ShowAd at the ad level"));
 		Debug.Log("Advertising: closing the cross-promo screen");
 		screen.Find("cross_promo(Clone)").GetComponent<CrossPromoScreen>().Close();
-		ads.ShowAd(ads.GetCrossPromoAdLevel() + 1, screen, Report("ShowAd at another level"));
+		ads.ShowAd(adLevel + 1, screen, Report("ShowAd at another level"));
 		ads.ShowRewardedAd(Report("ShowRewardedAd"));
 	}
 
