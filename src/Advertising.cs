@@ -114,15 +114,18 @@ public class Advertising : MonoBehaviour {
 		}
 
 		//save config data locally
-		System.IO.File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.yaml"), _data);
+		if (_save) {
+			System.IO.File.WriteAllText(Path.Combine(Application.persistentDataPath, "config.yaml"), _data);
+		}
 	}
 
 	public string GetCrossPromoValue(string _key) {
-		if (m_config == null) {
+		string value;
+		if (m_config == null || !m_config.TryGetValue(_key, out value)) {
 			return GetCrossPromoDefaultValue(_key);
 		}
 
-		return m_config[_key];
+		return value;
 	}
 
 	public string GetCrossPromoImageURL(string _image) {

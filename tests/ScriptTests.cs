@@ -164,7 +164,7 @@ public class AdvertisingTests {
 		Advertising ads = Load("image-promo: \"promo a.png\"\nno colon\nimage-ad-level: 4\n", null);
 		Assert.Equal("promoa.png", ads.GetCrossPromoValue("image-promo"));
 		Assert.Equal(4, ads.GetCrossPromoAdLevel());
-		Assert.Throws<KeyNotFoundException>(() => ads.GetCrossPromoValue("no colon"));
+		Assert.Equal(ads.GetCrossPromoDefaultValue("url-start-googleplay"), ads.GetCrossPromoURL("url-start"));
 	}
 
 	[Fact]
