@@ -11,8 +11,8 @@ public class CanvasLimiter : MonoBehaviour {
 	private float m_blackBarWidth;
 	// Use this for initialization
 	private void Start () {
-		float aspect = (float)limitedWidth / (float)limitedHeight;
-		float screenAspect = (float)Screen.width / (float)Screen.height;
+		float aspect = (float)limitedWidth / limitedHeight;
+		float screenAspect = (float)Screen.width / Screen.height;
 
 		if (screenAspect > aspect)
 		{
@@ -22,15 +22,15 @@ public class CanvasLimiter : MonoBehaviour {
 
 			// Example: a 2400x1080 rect at 16:9 gives a content width of 1920 and bars of 240 on
 			// each side.
-			float newWith = originalHeight * aspect;
+			float newWidth = originalHeight * aspect;
 
-			m_blackBarWidth = (originalWidth - newWith) * 0.5f;
+			m_blackBarWidth = (originalWidth - newWidth) * 0.5f;
 			// Insets both sides by the bar width, keeping the content centred.
 			rt.offsetMin = new Vector2(m_blackBarWidth, 0);
 			rt.offsetMax = new Vector2(-m_blackBarWidth, 0);
 
-			AddLeftBlackBar (newWith, originalHeight, m_blackBarWidth);
-			AddRightBlackBar (newWith, originalHeight, m_blackBarWidth);
+			AddLeftBlackBar (newWidth, originalHeight, m_blackBarWidth);
+			AddRightBlackBar (newWidth, originalHeight, m_blackBarWidth);
 		}
 	}
 
