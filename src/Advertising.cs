@@ -143,7 +143,7 @@ public class Advertising : MonoBehaviour {
 
 
 
-	string GetImageURL(string _key) {
+	string GetStoreURLKey(string _key) {
 		#if UNITY_IOS
 		return _key + "-appstore";
 		#elif UNITY_ANDROID
@@ -158,11 +158,11 @@ public class Advertising : MonoBehaviour {
 	}
 
 	public string GetCrossPromoURL(string _key) {
-		return GetCrossPromoValue(GetImageURL(_key));
+		return GetCrossPromoValue(GetStoreURLKey(_key));
 	}
 
 	public string GetCrossPromoDefaultURL(string _key) {
-		return GetCrossPromoDefaultValue(GetImageURL(_key));
+		return GetCrossPromoDefaultValue(GetStoreURLKey(_key));
 	}
 
 	public string GetCrossPromoDefaultValue(string _key) {
