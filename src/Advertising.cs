@@ -178,7 +178,7 @@ public class Advertising : MonoBehaviour {
 		m_callbackSuccess = _callback;
 
 		if (_level == GetCrossPromoAdLevel()) {
-			GameObject o = (GameObject)Object.Instantiate(Resources.Load<GameObject>("prefabs/cross_promo"));
+			GameObject o = Object.Instantiate(Resources.Load<GameObject>("prefabs/cross_promo"));
 			o.transform.SetParent(_parent);
 			o.GetComponent<CrossPromoScreen>().Initialize(delegate() {
 				m_callbackSuccess(true);
